@@ -1,0 +1,4 @@
+namespace AlrivelSchooling.Models.Enums
+{
+    public enum FileType { Word, Pdf, Image, Video, Path }
+}
