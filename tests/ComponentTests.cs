@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Bunit;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using TelveLor;
 using TelveLor.Components;
@@ -55,6 +56,23 @@ namespace TelveLor.Tests
             Assert.Equal("content", cut.Find("p").TextContent);
             Assert.Empty(cut.FindAll(".alert"));
             Assert.Equal("http://localhost/before", state.Url);
+        }
+
+        [Fact]
+        public void BooleanInput_ShowsBoundValueAndWritesChanges()
+        {
+            var pupil = new Pupil { Active = true };
+            var context = new EditContext(pupil);
+            var cut = Render<BooleanInput>(p => p
+                .AddCascadingValue(context)
+                .Bind(x => x.Value, pupil.Active, x => pupil.Active = x, () => pupil.Active));
+
+            Assert.True(cut.Find("input").HasAttribute("checked"));
+
+            cut.Find("input").Change(false);
+
+            Assert.False(pupil.Active);
+            Assert.True(context.IsModified(() => pupil.Active));
         }
 
         [Fact]

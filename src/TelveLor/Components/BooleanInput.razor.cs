@@ -19,10 +19,9 @@ namespace TelveLor.Components
         {
             builder.OpenElement(0, "input");
             builder.AddAttribute(1, "type", "checkbox");
-            // No checked attribute is rendered, so the box does not reflect the bound value on
-            // first render.
             builder.AddAttribute(2, "class", "form-check");
             builder.AddAttribute(3, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, GetValue));
+            builder.AddAttribute(4, "checked", CurrentValue);
             builder.CloseElement();
         }
 
