@@ -164,14 +164,16 @@ namespace TelveLor.Tests
         }
 
         [Fact]
-        public void Scaffolder_EmptyNumberLeavesTheRecord()
+        public void Scaffolder_EmptyNumberOrDateLeavesTheRecord()
         {
-            var pupil = new Pupil { Age = 11 };
+            var pupil = new Pupil { Age = 11, DateOfBirth = new DateTime(2014, 3, 2) };
             var cut = RenderScaffolder(pupil, _ => { });
 
             cut.Find("#Age").Change("");
+            cut.Find("#DateOfBirth").Change("");
 
             Assert.Equal(11, pupil.Age);
+            Assert.Equal(new DateTime(2014, 3, 2), pupil.DateOfBirth);
         }
     }
 }

@@ -227,7 +227,8 @@ namespace TelveLor.Scaffolding
 
         /// <summary>
         /// Converts the browser string to the property's type and sets it; an unknown name, a null
-        /// record, a null value or a failed conversion leaves the record unchanged.
+        /// record, a null value, an empty value for a property that is not a string or a failed
+        /// conversion leaves the record unchanged.
         /// </summary>
         void SetValue(string propertyId, object propertyValue)
         {
@@ -245,7 +246,7 @@ namespace TelveLor.Scaffolding
                     if (_thisType != null)
                     {
                         var _thisPropType = _thisType.GetProperty(propertyId)?.PropertyType;
-                        if (_thisPropType != null)
+                        if (_thisPropType != null && (_thisPropType == typeof(string) || !Equals(propertyValue, string.Empty)))
                         {
                             //Step1. First Find a Type Converter you can use
                             var converter = System.ComponentModel.TypeDescriptor.GetConverter(_thisPropType);
@@ -345,7 +346,7 @@ namespace TelveLor.Scaffolding
                     GenericType.Float => 0,
                     GenericType.Integer => 0,
                     GenericType.Boolean => false,
-                    GenericType.Date => DateTime.Today,
+                    GenericType.Date => DateTime.Today.ToString("yyyy-MM-dd"),
                     _ => string.Empty
                 };
             }
