@@ -94,7 +94,7 @@ namespace TelveLor.Scaffolding
                         // The first option has an empty value, so choosing it sends an empty
                         // string, which SetValue may fail to convert and then silently ignore.
                         builder.OpenElement(6, "select");
-                        builder.AddAttribute(7, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => CommentChanged(e, property.Name)));
+                        builder.AddAttribute(7, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                         builder.AddAttribute(8, "class", "form-select");
                         builder.OpenElement(9, "option");
                         builder.AddAttribute(10, "value");
@@ -123,7 +123,7 @@ namespace TelveLor.Scaffolding
                         {
                             builder.OpenElement(16, "input");
                             builder.AddAttribute(17, "id", property.Name);
-                            builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => CommentChanged(e, property.Name)));
+                            builder.AddAttribute(18, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                             builder.AddAttribute(19, "type", property.InputType);
                             builder.AddAttribute(20, "class", property.CssClass);
                             builder.AddAttribute(21, "value", property.InitialValue);
@@ -134,7 +134,7 @@ namespace TelveLor.Scaffolding
                         {
                             builder.OpenElement(23, "input");
                             builder.AddAttribute(24, "id", property.Name);
-                            builder.AddAttribute(25, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => CommentChanged(e, property.Name)));
+                            builder.AddAttribute(25, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                             builder.AddAttribute(26, "type", property.InputType);
                             builder.AddAttribute(27, "class", property.CssClass);
                             builder.AddAttribute(28, "value", property.InitialValue);
@@ -150,7 +150,7 @@ namespace TelveLor.Scaffolding
                         builder.AddAttribute(31, "class", "checkbox");
                         builder.OpenElement(32, "input");
                         builder.AddAttribute(33, "type", "checkbox");
-                        builder.AddAttribute(34, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => CommentChanged(e, property.Name)));
+                        builder.AddAttribute(34, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                         builder.AddAttribute(35, "id", property.Name);
                         builder.CloseElement();
                         builder.CloseElement();
@@ -159,7 +159,7 @@ namespace TelveLor.Scaffolding
                     {
                         builder.OpenElement(36, "input");
                         builder.AddAttribute(37, "id", property.Name);
-                        builder.AddAttribute(38, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => CommentChanged(e, property.Name)));
+                        builder.AddAttribute(38, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                         builder.AddAttribute(39, "type", property.InputType);
                         builder.AddAttribute(40, "class", property.CssClass);
                         builder.AddAttribute(41, "value", property.InitialValue);
@@ -182,13 +182,10 @@ namespace TelveLor.Scaffolding
         /// Async void keeps the handler signature simple, but any exception after the await goes
         /// unobserved.
         /// </summary>
-        private async void CommentChanged(ChangeEventArgs e, string inputId)
+        private async void InputChanged(ChangeEventArgs e, string inputId)
         {
-            // This local shadows the InputValue parameter; this.InputValue below is the record
-            // that was just changed.
-            var InputValue = e?.Value?.ToString();
-            SetValue(inputId, InputValue);
-            await InputValueChanged.InvokeAsync(this.InputValue);
+            SetValue(inputId, e?.Value?.ToString());
+            await InputValueChanged.InvokeAsync(InputValue);
         }
 
         static IEnumerable<ScaffoldProperty<T>> GetProperties()
