@@ -245,13 +245,13 @@ namespace TelveLor.Scaffolding
                         var _thisPropType = _thisType.GetProperty(propertyId)?.PropertyType;
                         if (_thisPropType != null && (_thisPropType == typeof(string) || !Equals(propertyValue, string.Empty)))
                         {
-                            //Step1. First Find a Type Converter you can use
+                            // First find a type converter you can use
                             var converter = System.ComponentModel.TypeDescriptor.GetConverter(_thisPropType);
                             if (converter != null)
                             {
-                                //Step 2. Convert the object
+                                // Convert the object
                                 var convertedValue = converter.ConvertFrom(propertyValue);
-                                //Step 3. Set the value *only* if the conversion worked out
+                                // Set the value *only* if the conversion worked out
                                 var prop = _thisType.GetProperty(propertyId);
                                 prop?.SetValue(InputValue, convertedValue, null);
                             }
@@ -357,7 +357,7 @@ namespace TelveLor.Scaffolding
             }
             // Splits before every capital except the first, so "DateOfBirth" gives "Date", "Of"
             // and "Birth"; acronyms split per letter.
-            return MyRegex().Split(source);
+            return CapitalLetterRegex().Split(source);
         }
 
         static string GetDescription(string text)
@@ -372,7 +372,7 @@ namespace TelveLor.Scaffolding
             return sb.ToString().Trim();
         }
 
-        static System.Text.RegularExpressions.Regex MyRegex()
+        static System.Text.RegularExpressions.Regex CapitalLetterRegex()
         {
             // A new compiled Regex is built on every call, so compilation cost is paid for each
             // description.
