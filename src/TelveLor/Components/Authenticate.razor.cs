@@ -19,8 +19,7 @@ namespace TelveLor.Components
             // there.
             if (!State.IsUserLoggedIn)
             {
-                var currentUrl = nav.Uri;
-                State.Url = currentUrl;
+                State.Url = nav.Uri;
             }
         }
 

@@ -31,8 +31,7 @@ namespace TelveLor.Components
             {
                 // A direct cast; the checkbox change event supplies a bool, and any other value
                 // type would throw here.
-                var val = (bool)e.Value;
-                CurrentValue = val;
+                CurrentValue = (bool)e.Value;
             }
         }
 
