@@ -8,7 +8,7 @@ namespace TelveLor.Components
         [Parameter]
         public string FileName { get; set; } = string.Empty;
 
-        private string emoji = string.Empty;
+        private string iconClass = string.Empty;
 
         private AlrivelSchooling.Models.Enums.FileType fileType
             => AlrivelSchooling.Models.AlrivelFile.GetType(AlrivelSchooling.Models.AlrivelFile.GetExtension(FileName));
@@ -18,7 +18,7 @@ namespace TelveLor.Components
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "style", "font-size: 36px; margin-bottom:0");
             // The icon comes only from CSS classes; the div has no text content.
-            builder.AddAttribute(2, "class", emoji);
+            builder.AddAttribute(2, "class", iconClass);
             builder.CloseElement();
         }
 
@@ -26,7 +26,7 @@ namespace TelveLor.Components
         {
             // Recomputed on every parameter change, so a new FileName updates the icon before the
             // next render.
-            this.emoji = this.fileType switch
+            this.iconClass = this.fileType switch
             {
                 AlrivelSchooling.Models.Enums.FileType.Word     => "fi-page-doc",
                 AlrivelSchooling.Models.Enums.FileType.Pdf      => "fi-page-pdf",
