@@ -92,7 +92,7 @@ namespace TelveLor.Scaffolding
                     if (reference != null)
                     {
                         // The first option has an empty value, so choosing it sends an empty
-                        // string, which SetValue may fail to convert and then silently ignore.
+                        // string, which SetValue ignores unless the property is a string.
                         builder.OpenElement(6, "select");
                         builder.AddAttribute(7, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => InputChanged(e, property.Name)));
                         builder.AddAttribute(8, "class", "form-select");
